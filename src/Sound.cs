@@ -50,6 +50,7 @@ public class Sound : MonoBehaviour
 
     public void BloodSound()
     {
+        StartCoroutine(CreateSound(Blood));
     }
 
     public void BgSound()
