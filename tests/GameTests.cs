@@ -81,7 +81,8 @@ public class GameTests
 	public void MoveLeftGoesOneSpotAPressAndIgnoresPressesUntilTheWalkEnds ()
 	{
 		Do("left");
-		Assert.True(Until(() => Player.position.Equals(Spot("C")), 5));
+		// The buttons show again a moment before the walk ends.
+		Assert.True(Until(() => Shown("MoveLeft"), 5));
 		Do("left", "wait 3");
 		Assert.Equal(Spot("C"), Player.position);
 		Do("left");
@@ -123,19 +124,16 @@ public class GameTests
 	[Fact]
 	public void J4_ZoomScopesInAndOut ()
 	{
+		Func<object> scope = () => Tuple.Create(Lens.fieldOfView, Lens.nearClipPlane, Map.GetComponent<SYTATIA_InputController>().TouchSensMult,
+			GameObject.Find("Cam/Main Camera/Main Camera").GetComponent<TargetScan>().stun, Map.transform.FindChild("Canvas/Gun_Focus").gameObject.activeSelf);
 		WalkToA();
+		Do("zoom", "wait 0.5");
+		// One degree at the press and one each of the 31 frames since.
+		Assert.Equal(8, Lens.fieldOfView);
+		Do("wait 0.5");
+		Assert.Equal(Tuple.Create(4f, 20f, 0.0007f, 0.2f, false), scope());
 		Do("zoom", "wait 1");
-		Assert.Equal(4, Lens.fieldOfView);
-		Assert.Equal(20, Lens.nearClipPlane);
-		Assert.Equal(0.0007f, Map.GetComponent<SYTATIA_InputController>().TouchSensMult);
-		Assert.Equal(0.2f, GameObject.Find("Cam/Main Camera/Main Camera").GetComponent<TargetScan>().stun);
-		Assert.False(Map.transform.FindChild("Canvas/Gun_Focus").gameObject.activeSelf);
-		Do("zoom", "wait 1");
-		Assert.Equal(40, Lens.fieldOfView);
-		Assert.Equal(1, Lens.nearClipPlane);
-		Assert.Equal(0.0075f, Map.GetComponent<SYTATIA_InputController>().TouchSensMult);
-		Assert.Equal(1f, GameObject.Find("Cam/Main Camera/Main Camera").GetComponent<TargetScan>().stun);
-		Assert.True(Map.transform.FindChild("Canvas/Gun_Focus").gameObject.activeSelf);
+		Assert.Equal(Tuple.Create(40f, 1f, 0.0075f, 1f, true), scope());
 	}
 
 	[Fact]
