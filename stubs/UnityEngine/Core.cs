@@ -59,7 +59,6 @@ namespace UnityEngine
 		// A prefab: outside the scene, copied by Instantiate.
 		internal GameObject (string name, Func<GameObject> build) { this.name = name; Build = build; }
 
-		internal bool Alive { get { return !Destroyed && Engine.Objects.Contains(this); } }
 		internal bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive (bool value) { activeSelf = value; }
 
@@ -287,14 +286,14 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			// What a Start makes starts in the same frame.
-			for (List<Component> s; (s = Active().FindAll(c => !c.Started)).Count > 0; ) foreach (Component c in s) if (c.gameObject.Alive) { c.Started = true; Call(c, "Start"); }
-			foreach (Component c in Active()) if (c.Started && c.gameObject.Alive && c.gameObject.activeInHierarchy) Call(c, "Update");
+			for (List<Component> s; (s = Active().FindAll(c => !c.Started)).Count > 0; ) foreach (Component c in s) if (!c.gameObject.Destroyed) { c.Started = true; Call(c, "Start"); }
+			foreach (Component c in Active()) if (c.Started && !c.gameObject.Destroyed && c.gameObject.activeInHierarchy) Call(c, "Update");
 			foreach (Routine r in Routines.ToArray()) {
-				if (!r.Owner.gameObject.Alive) Routines.Remove(r);
+				if (r.Owner.gameObject.Destroyed) Routines.Remove(r);
 				else if (FrameCount >= r.Frame && Time.time >= r.Until) Resume(r);
 			}
 			foreach (Tuple<Component, string, float> i in Invokes.ToArray()) {
-				if (!i.Item1.gameObject.Alive) Invokes.Remove(i);
+				if (i.Item1.gameObject.Destroyed) Invokes.Remove(i);
 				else if (Time.time >= i.Item3) { Invokes.Remove(i); Call(i.Item1, i.Item2); }
 			}
 			foreach (GameObject g in Objects) if (g.Destroyed) g.transform.parent = null;

@@ -34,7 +34,7 @@ namespace UnityEngine
 		public AudioClip (string name, float length) { this.name = name; this.length = length; }
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Custom }
 
 	public class AudioSource : Behaviour
 	{
@@ -47,7 +47,7 @@ namespace UnityEngine
 		public bool isPlaying { get { return Started >= 0 && !gameObject.Destroyed && (loop || Time.time - Started < clip.length); } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
