@@ -244,7 +244,7 @@ public class AI_Enemy : MonoBehaviour {
 	}
 
 	public void HideNow () {
-		if(!OnWalk && Status != "Walk" && !Dead){
+		if(!OnWalk && Status == "Show" && !Dead){
 			OnWalk = true;
 			// Forces the retreat at the next decision, and OnWalk blocks repeat calls until a walk
 			// ends.

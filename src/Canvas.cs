@@ -47,6 +47,7 @@ public class Canvas : MonoBehaviour {
         if (ButtonDelay == 0f&&!GameObject.Find("Player").GetComponent<Player>().Dead)
         {
             ButtonDelay = 0.8f;
+            StopAllCoroutines();
             // Swith is true while scoped, and each accepted press flips it.
             if (Swith == false)
             {
@@ -84,6 +85,7 @@ public class Canvas : MonoBehaviour {
     }
    public void DoZoomOut()
     {
+        StopAllCoroutines();
         StartCoroutine(ZoomOut());
     }
     //스코프 들어가있는거 집중 견착 풀리게 만들기

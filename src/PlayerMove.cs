@@ -85,6 +85,7 @@ public class PlayerMove : MonoBehaviour
             {
                 RotPin += Time.deltaTime * 10f;
             }
+            Cam3.eulerAngles = new Vector3(Cam3.eulerAngles.x, Cam3.eulerAngles.y, RotPin);
         }
 
         PlayerAnima.SetFloat("Speed", MoveSpeed);
@@ -244,9 +245,8 @@ public class PlayerMove : MonoBehaviour
         transform.LookAt(Target);
         OnMove = true;
         GameObject.Find("Canvas").GetComponent<Canvas>().DoZoomOut();
-        // Loop continues only while both x and z differ from the target; it stops once either
-        // matches exactly.
-        while (transform.position.x != Target.x && transform.position.z != Target.z)
+        // Loop continues until both x and z match the target exactly.
+        while (transform.position.x != Target.x || transform.position.z != Target.z)
         {
             // Speed grows by 0.5 per frame up to MaxSpeed, so full speed of 8 is reached after 16
             // frames.
@@ -262,8 +262,7 @@ public class PlayerMove : MonoBehaviour
             yield return null;
         }
         Headd = HeadCam.position;
-        // imHere still holds the spot left from, since Status ran before this point; the end-spot
-        // branch follows that value.
+        // Status ran in Update before this resumed, so imHere already holds the spot just reached.
         if (imHere == "A" || imHere =="D")
         {
             MoveSpeed = 0;

@@ -109,7 +109,7 @@ public static class Prefabs {
 		float[] SpotX = { -0.45f, 5.5f, 11.5f, 18.45f };
 		GameObject PlayerPos = Child("PlayerPos", Root, Vector3.zero);
 		for(int i = 0; i < 4; i++){
-			Child("Pos" + "ABCD"[i], PlayerPos, new Vector3(SpotX[i], 0, i * 0.1f));
+			Child("Pos" + "ABCD"[i], PlayerPos, new Vector3(SpotX[i], 0, 0));
 		}
 
 		GameObject Cam = Child("Cam", Root, Vector3.zero);
@@ -144,7 +144,7 @@ public static class Prefabs {
 		Move.HeadCam = Child("HeadCam", Player, new Vector3(0, 1.7f, 0)).transform;
 
 		GameObject Level = Child("Level", Root, Vector3.zero);
-		Box("Wall", Level, new Vector3(9, 5, 40), new Vector3(60, 10, 1));
+		Box("Wall", Root, new Vector3(9, 5, 40), new Vector3(60, 10, 1));
 		Enemy(Root, Level, 1, new Vector3(-4, 0, 30), new Vector3(0, 0, 30));
 		Enemy(Root, Level, 2, new Vector3(22, 0, 30), new Vector3(18, 0, 30));
 		if(Enemies > 2){

@@ -104,7 +104,7 @@ public class Sound : MonoBehaviour
             yield return new WaitForSeconds (0.8f);
             ReloadSound();
         }
-        while (AAA.GetComponent<AudioSource>().isPlaying)
+        while (AAA != null && AAA.GetComponent<AudioSource>().isPlaying)
         {
             yield return null;
         }

@@ -36,10 +36,10 @@ public class TargetScan : MonoBehaviour
                 TestScope.transform.position = hit.point;
             }
             
-            // Assumes every hit collider sits two levels below its root object; a collider with
-            // fewer parents throws here.
-            Enemy = hit.transform.parent.parent.gameObject;
-            if (hit.transform.parent.parent.gameObject.layer == LayerMask.NameToLayer ("Human") && hit.transform.parent.parent.name != "Player")
+            // A character's colliders sit two levels below it; a collider with fewer parents is no
+            // enemy.
+            Enemy = hit.transform.parent != null && hit.transform.parent.parent != null ? hit.transform.parent.parent.gameObject : null;
+            if (Enemy != null && hit.transform.parent.parent.gameObject.layer == LayerMask.NameToLayer ("Human") && hit.transform.parent.parent.name != "Player")
             {
                 Enemy.GetComponent<AI_Enemy>().HideNow();
             }

@@ -31,6 +31,16 @@ public class GameTests
 	static int Sounds (string clip) { return Engine.Objects.FindAll(g => g.GetComponent<AudioSource>() != null && g.GetComponent<AudioSource>().clip.name == clip).Count; }
 	static bool AtSpotA (int n) { return Mathf.Round(Enemy(n).transform.position.x) == EnemySpot(n, "SpotA").x; }
 
+	static string Output (params string[] commands)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		Do(commands);
+		Console.SetOut(console);
+		return output.ToString();
+	}
+
 	static void WalkToA ()
 	{
 		Do("right");
@@ -73,6 +83,7 @@ public class GameTests
 		Assert.False(Shown("Fire") || Shown("Zoom") || Map.transform.FindChild("Canvas").GetComponent<Canvas>().Swith);
 		Assert.True(Until(() => Shown("MoveLeft") && Shown("MoveRight"), 5));
 		Assert.Equal(Spot("B"), Player.position);
+		Assert.Equal(Tuple.Create(40f, 1f), Tuple.Create(Lens.fieldOfView, Lens.nearClipPlane));
 		Assert.True(Player.FindChild("Body").GetComponent<SkinnedMeshRenderer>().enabled);
 		Assert.True(Cam.position.y > Player.position.y + 4);
 	}
@@ -95,7 +106,8 @@ public class GameTests
 	{
 		Do("wait 1");
 		Vector3 scope = Map.transform.FindChild("Scope").position;
-		Do("drag 20 0");
+		// The crosshair is on the wall, which sits right under the map.
+		Assert.DoesNotContain("Exception", Output("drag 20 0"));
 		Assert.Equal(20 * 0.0075f * Mathf.Rad2Deg, Cam.eulerAngles.y, 2);
 		Assert.NotEqual(scope, Map.transform.FindChild("Scope").position);
 	}
@@ -211,6 +223,8 @@ public class GameTests
 	public void J7_AnEnemyComesOutFiresAtThePlayerAndGoesBack ()
 	{
 		Vector3 cover = EnemySpot(1, "SpotB");
+		// Seen in cover, it still comes out.
+		Enemy(1).GetComponent<AI_Enemy>().HideNow();
 		Assert.False(Until(() => !Enemy(1).transform.position.Equals(cover), 1.9f));
 		Assert.True(Until(() => !Enemy(1).transform.position.Equals(cover), 5.2f));
 		Assert.True(Until(() => AtSpotA(1), 5));
@@ -266,11 +280,6 @@ public class GameTests
 		Do("next");
 		Assert.Equal(2, Game_Manage.GameManage.CurrentMapNumber);
 		Assert.Equal(3, Count<AI_Enemy>());
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		Do("rate");
-		Console.SetOut(console);
-		Assert.Contains("market://details?id=com.example.game", output.ToString());
+		Assert.Contains("market://details?id=com.example.game", Output("rate"));
 	}
 }

@@ -123,6 +123,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void StartCoroutine (IEnumerator routine) { Engine.Resume(new Engine.Routine { Owner = this, Body = routine }); }
+		public void StopAllCoroutines () { Engine.Routines.RemoveAll(r => r.Owner == this); }
 		public void Invoke (string methodName, float time) { Engine.Invokes.Add(Tuple.Create((Component)this, methodName, Time.time + time)); }
 		public static void print (object message) { Debug.Log(message); }
 	}
@@ -289,6 +290,7 @@ namespace UnityEngine
 			for (List<Component> s; (s = Active().FindAll(c => !c.Started)).Count > 0; ) foreach (Component c in s) if (!c.gameObject.Destroyed) { c.Started = true; Call(c, "Start"); }
 			foreach (Component c in Active()) if (c.Started && !c.gameObject.Destroyed && c.gameObject.activeInHierarchy) Call(c, "Update");
 			foreach (Routine r in Routines.ToArray()) {
+				if (!Routines.Contains(r)) continue;
 				if (r.Owner.gameObject.Destroyed) Routines.Remove(r);
 				else if (FrameCount >= r.Frame && Time.time >= r.Until) Resume(r);
 			}
