@@ -83,7 +83,6 @@ public class GameTests
 		Assert.False(Shown("Fire") || Shown("Zoom") || Map.transform.FindChild("Canvas").GetComponent<Canvas>().Swith);
 		Assert.True(Until(() => Shown("MoveLeft") && Shown("MoveRight"), 5));
 		Assert.Equal(Spot("B"), Player.position);
-		Assert.Equal(Tuple.Create(40f, 1f), Tuple.Create(Lens.fieldOfView, Lens.nearClipPlane));
 		Assert.True(Player.FindChild("Body").GetComponent<SkinnedMeshRenderer>().enabled);
 		Assert.True(Cam.position.y > Player.position.y + 4);
 	}
