@@ -49,7 +49,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_StartBuildsMap1WithPlayerAtBAndEnemiesInCover ()
+	public void StartBuildsMap1WithPlayerAtBAndEnemiesInCover ()
 	{
 		Do("wait 0.1");
 		Assert.Equal("GamePlay", Map.name);
@@ -67,7 +67,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_WalkingToAnEndSpotPutsTheCameraInTheHead ()
+	public void WalkingToAnEndSpotPutsTheCameraInTheHead ()
 	{
 		Do("right", "wait 0.1");
 		Assert.False(Shown("MoveLeft") || Shown("MoveRight"));
@@ -101,7 +101,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_ADragTurnsTheCameraAndTheScopeMarkerFollowsTheCrosshair ()
+	public void ADragTurnsTheCameraAndTheScopeMarkerFollowsTheCrosshair ()
 	{
 		Do("wait 1");
 		Vector3 scope = Map.transform.FindChild("Scope").position;
@@ -133,7 +133,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_ZoomScopesInAndOut ()
+	public void ZoomScopesInAndOut ()
 	{
 		Func<object> scope = () => Tuple.Create(Lens.fieldOfView, Lens.nearClipPlane, Map.GetComponent<SYTATIA_InputController>().TouchSensMult,
 			GameObject.Find("Cam/Main Camera/Main Camera").GetComponent<TargetScan>().stun, Map.transform.FindChild("Canvas/Gun_Focus").gameObject.activeSelf);
@@ -148,7 +148,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_FireShootsAlongTheCrosshairIntoTheWallWithRifleThenReloadSound ()
+	public void FireShootsAlongTheCrosshairIntoTheWallWithRifleThenReloadSound ()
 	{
 		WalkToA();
 		Do("fire");
@@ -179,7 +179,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_AHeadshotKillsAndScoresOnce ()
+	public void AHeadshotKillsAndScoresOnce ()
 	{
 		WalkToA();
 		Assert.True(Until(() => AtSpotA(1), 20));
@@ -219,7 +219,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_AnEnemyComesOutFiresAtThePlayerAndGoesBack ()
+	public void AnEnemyComesOutFiresAtThePlayerAndGoesBack ()
 	{
 		Vector3 cover = EnemySpot(1, "SpotB");
 		// Seen in cover, it still comes out.
@@ -238,7 +238,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_HitsHurtThePlayerUntilDeadThenNothingMovesOrFires ()
+	public void HitsHurtThePlayerUntilDeadThenNothingMovesOrFires ()
 	{
 		Assert.True(Until(() => Score.Heath < 3, 20));
 		Do("wait 0.1");
@@ -268,7 +268,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_ReplayAndNextBuildTheirMapsAndRateOpensTheStore ()
+	public void ReplayAndNextBuildTheirMapsAndRateOpensTheStore ()
 	{
 		GameObject first = Map;
 		Do("replay");
