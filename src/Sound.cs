@@ -78,25 +78,25 @@ public class Sound : MonoBehaviour
     /// </summary>
     IEnumerator CreateSound(AudioClip Sound)
     {
-        GameObject AAA = new GameObject();
-        AAA.name = "Sound_OnPlay";
-        AAA.AddComponent<AudioSource>().clip = Sound;
-        AAA.GetComponent<AudioSource>().Play();
-        float vvv = 1f;
+        GameObject SoundObject = new GameObject();
+        SoundObject.name = "Sound_OnPlay";
+        SoundObject.AddComponent<AudioSource>().clip = Sound;
+        SoundObject.GetComponent<AudioSource>().Play();
+        float Volume = 1f;
         if (Sound.name == "Rifle2")
         {
             // Rifle2 plays at a random volume between 0.3 and 0.92.
-            vvv = Random.Range(0.3f, 0.92f);
+            Volume = Random.Range(0.3f, 0.92f);
         }        
-        AAA.GetComponent<AudioSource>().volume = vvv;
-        AAA.GetComponent<AudioSource>().rolloffMode = AudioRolloffMode.Custom;
+        SoundObject.GetComponent<AudioSource>().volume = Volume;
+        SoundObject.GetComponent<AudioSource>().rolloffMode = AudioRolloffMode.Custom;
         // The background clip loops, so it is never destroyed here; it is removed by name in
         // Remove_BgSound.
         if (Sound.name == Bg.name)
         {
-            AAA.GetComponent<AudioSource>().panLevel = 0f;            
-            AAA.GetComponent<AudioSource>().loop = true;
-            AAA.name = "BgSound_OnPlay";
+            SoundObject.GetComponent<AudioSource>().panLevel = 0f;            
+            SoundObject.GetComponent<AudioSource>().loop = true;
+            SoundObject.name = "BgSound_OnPlay";
         }
         // The reload sound follows a Rifle shot 0.8 s later.
         if (Sound.name == Rifle.name)
@@ -104,11 +104,11 @@ public class Sound : MonoBehaviour
             yield return new WaitForSeconds (0.8f);
             ReloadSound();
         }
-        while (AAA != null && AAA.GetComponent<AudioSource>().isPlaying)
+        while (SoundObject != null && SoundObject.GetComponent<AudioSource>().isPlaying)
         {
             yield return null;
         }
-        Destroy (AAA);
+        Destroy (SoundObject);
         
     }
 
