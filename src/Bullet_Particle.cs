@@ -63,11 +63,11 @@ public class Bullet_Particle : MonoBehaviour {
 
 				int r = Random.Range(0,4);
 				// The overlay lands at x 100 to 399 and y 100 to 199 under the map canvas.
-				GameObject bloodss = Instantiate(bloods[r], (Vector2)randomPos(), Quaternion.identity) as GameObject;
-				bloodss.transform.parent = GameObject.FindWithTag("Map").transform.FindChild("Canvas").transform;
+				GameObject BloodSplash = Instantiate(bloods[r], randomPos(), Quaternion.identity) as GameObject;
+				BloodSplash.transform.parent = GameObject.FindWithTag("Map").transform.FindChild("Canvas").transform;
 				// Damage is 34 to 48, since the maximum is excluded.
-				int BloodDamg2 = Random.Range(34,49);
-				other.transform.parent.parent.GetComponent<MaxHP>().Out_HP(BloodDamg2);
+				int BloodDamg = Random.Range(34,49);
+				other.transform.parent.parent.GetComponent<MaxHP>().Out_HP(BloodDamg);
 			}
 			//.......< If bullet hit "Human" ----> Dead or Alive
 			else {
@@ -113,9 +113,9 @@ public class Bullet_Particle : MonoBehaviour {
 	//For Blood Effect
 	Vector2 randomPos()
 	{
-		int min = Random.Range(100, 400);
-		int max = Random.Range(100, 200);
-		return new Vector2(min , max);
+		int x = Random.Range(100, 400);
+		int y = Random.Range(100, 200);
+		return new Vector2(x , y);
 	}
 
 }
