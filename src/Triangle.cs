@@ -7,12 +7,12 @@ using UnityEngine;
 public class Triangle : MonoBehaviour
 {
     public GameObject Enemy;
-    GameObject Player;
+    GameObject MainCamera;
 
 	void Start ()
     {
-        Player = GameObject.Find("Cam/Main Camera/Main Camera").gameObject;
-        transform.LookAt(Player.transform.position);
+        MainCamera = GameObject.Find("Cam/Main Camera/Main Camera");
+        transform.LookAt(MainCamera.transform.position);
         // Pitch and roll are cleared so the marker stays upright.
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
     }
