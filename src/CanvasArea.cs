@@ -20,11 +20,10 @@ public class CanvasArea : MonoBehaviour {
 	
 	}
 	//특정버튼의 영역 제한 받음
-    public bool AreaScan(int number , Vector2 InputPoss)
+    public bool AreaScan(int number , Vector2 InputPos)
     {
         // Returns false when the point is strictly inside an active button, and true otherwise.
         // The point must use the same units as anchoredPosition.
-        Vector2 InputPos = InputPoss;
         Vector2 Pos = Button[number].anchoredPosition;
         Vector2 Size = Button[number].sizeDelta;
         // The rectangle is centred on anchoredPosition. For Pos (100,50) and Size (80,40), x must
