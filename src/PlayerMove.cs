@@ -15,7 +15,7 @@ public class PlayerMove : MonoBehaviour
     Transform PosC;
     Transform PosD;
     public Transform HeadCam;
-    Vector3 Headd;
+    Vector3 HeadCamPosition;
     public MeshRenderer Gun_Skin;
     SkinnedMeshRenderer Skin;
     Animator PlayerAnima;
@@ -261,7 +261,7 @@ public class PlayerMove : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, Target, MoveSpeed * Time.deltaTime);
             yield return null;
         }
-        Headd = HeadCam.position;
+        HeadCamPosition = HeadCam.position;
         // Status ran in Update before this resumed, so imHere already holds the spot just reached.
         if (imHere == "A" || imHere =="D")
         {
@@ -289,9 +289,9 @@ public class PlayerMove : MonoBehaviour
         }
         // Turns toward identity rotation by up to 20 degrees per frame, then waits 0.4 s before
         // allowing another move.
-        while (transform.rotation != new Quaternion(0, 0, 0, 1))
+        while (transform.rotation != Quaternion.identity)
         {
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, new Quaternion(0, 0, 0, 1), 20);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.identity, 20);
             yield return null;
         }
         yield return new WaitForSeconds (0.4f);
@@ -315,10 +315,10 @@ public class PlayerMove : MonoBehaviour
     IEnumerator MoveCam1ToHead()
     {
         CamMove = false;
-        // Headd is the head camera position sampled when the walk ended.
-        while (Vector3.Distance(Cam1.position, Headd) > 0.1f)
+        // HeadCamPosition was sampled when the walk ended.
+        while (Vector3.Distance(Cam1.position, HeadCamPosition) > 0.1f)
         {
-            Cam1.position = Vector3.Lerp(Cam1.position, Headd, 7f * Time.deltaTime);
+            Cam1.position = Vector3.Lerp(Cam1.position, HeadCamPosition, 7f * Time.deltaTime);
             yield return null;
         }
         // Fire and zoom buttons only appear once the camera reaches the head, and the body is
