@@ -48,8 +48,8 @@ public class AI_Enemy : MonoBehaviour {
 	}
 	void Start () {
 		if(Box != null){
-			SpotA = Box.transform.FindChild("SpotA").transform;
-			SpotB = Box.transform.FindChild("SpotB").transform;
+			SpotA = Box.transform.FindChild("SpotA");
+			SpotB = Box.transform.FindChild("SpotB");
 			
 			// The enemy starts in cover. SpotA and SpotB are only set here, so Show and Hide need
 			// Box assigned.
@@ -58,7 +58,7 @@ public class AI_Enemy : MonoBehaviour {
 
 		if(Guns != null){
 			GameObject ClonGun = Instantiate(Guns,transform.position,Quaternion.identity) as GameObject;
-			ClonGun.name = Guns.name.ToString();
+			ClonGun.name = Guns.name;
 			Guns = ClonGun;
 			Guns.transform.parent = Hand.transform;
 			Guns.transform.localEulerAngles = new Vector3(289.604f,219.1051f,223.1633f);
@@ -236,7 +236,7 @@ public class AI_Enemy : MonoBehaviour {
 	}
 	void Fire2 () {
 		GameObject.Find("GameManage").GetComponent<Sound>().Rifle2Sound();
-		Vector3 ShotPoint = transform.FindChild("TopGun").transform.position;
+		Vector3 ShotPoint = transform.FindChild("TopGun").position;
 
 		GameObject bullet =Instantiate(Bullet,ShotPoint,Quaternion.identity)  as GameObject;
 		bullet.transform.parent = transform.root;

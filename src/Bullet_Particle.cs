@@ -50,7 +50,7 @@ public class Bullet_Particle : MonoBehaviour {
 			BloodObject.transform.LookAt(transform.position);
 			BloodObject.transform.eulerAngles = new Vector3(0,BloodObject.transform.eulerAngles.y,0);
 			// Colliders sit two levels below the character root, which holds MaxHP and AI_Enemy.
-			BloodObject.transform.parent = other.transform.parent.parent.transform;
+			BloodObject.transform.parent = other.transform.parent.parent;
 
 			//.......< If bullet hit "Player"
 			if( other.transform.parent.parent.name == "Player"){	
@@ -64,7 +64,7 @@ public class Bullet_Particle : MonoBehaviour {
 				int r = Random.Range(0,4);
 				// The overlay lands at x 100 to 399 and y 100 to 199 under the map canvas.
 				GameObject BloodSplash = Instantiate(bloods[r], randomPos(), Quaternion.identity) as GameObject;
-				BloodSplash.transform.parent = GameObject.FindWithTag("Map").transform.FindChild("Canvas").transform;
+				BloodSplash.transform.parent = GameObject.FindWithTag("Map").transform.FindChild("Canvas");
 				// Damage is 34 to 48, since the maximum is excluded.
 				int BloodDamg = Random.Range(34,49);
 				other.transform.parent.parent.GetComponent<MaxHP>().Out_HP(BloodDamg);

@@ -9,10 +9,10 @@ public class ColldierFollow : MonoBehaviour {
     Transform Right_legring;
 	// Use this for initialization
 	void Awake () {
-        Head = transform.FindChild("Head").transform;
-        Body = transform.FindChild("Body").transform;
-        Headring = transform.parent.Find("mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck/mixamorig:Head").transform;
-        Bodyring = transform.parent.Find("mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1").transform;
+        Head = transform.FindChild("Head");
+        Body = transform.FindChild("Body");
+        Headring = transform.parent.Find("mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck/mixamorig:Head");
+        Bodyring = transform.parent.Find("mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1");
     }
 	void Start () {
 	

@@ -45,10 +45,10 @@ public class PlayerMove : MonoBehaviour
         Cam3 = GameObject.Find("Cam/Main Camera/Main Camera").transform;
         // The map must carry the tag "Map" and children PlayerPos/PosA..PosD, or these lookups
         // throw in Awake.
-        PosA = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosA").transform;
-        PosB = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosB").transform;
-        PosC = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosC").transform;
-        PosD = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosD").transform;
+        PosA = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosA");
+        PosB = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosB");
+        PosC = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosC");
+        PosD = GameObject.FindWithTag("Map").transform.FindChild("PlayerPos/PosD");
     }
 
     void Start()

@@ -28,7 +28,7 @@ public class TargetScan : MonoBehaviour
 	void Update ()
     {
         ray = new Ray(transform.position, Camera.main.transform.forward);
-        Debug.DrawRay (transform.FindChild("TopGun").transform.position, transform.FindChild("TopGun").transform.forward * 10f);
+        Debug.DrawRay (transform.FindChild("TopGun").position, transform.FindChild("TopGun").forward * 10f);
         if (Physics.Raycast (ray, out hit))
         {
             if (TestScope != null)
@@ -67,9 +67,9 @@ public class TargetScan : MonoBehaviour
             anime.SetTrigger("ShakeFire");
             StartCoroutine(FireDelay(1.5f));
 
-            Vector3 firePos = transform.FindChild("TopGun").transform.position;            
+            Vector3 firePos = transform.FindChild("TopGun").position;            
             GameObject Particle = Instantiate(Bullet, firePos, Quaternion.identity) as GameObject;
-            Particle.transform.rotation = transform.FindChild("TopGun").transform.rotation;
+            Particle.transform.rotation = transform.FindChild("TopGun").rotation;
             // The bullet is parented to this root so it is destroyed with the level by Replay and
             // Next_Mission.
             Particle.transform.parent = transform.root;
