@@ -42,7 +42,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform;
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf = true;
 		internal bool Destroyed;
 		internal Func<GameObject> Build;
