@@ -39,7 +39,7 @@ public class TargetScan : MonoBehaviour
             // A character's colliders sit two levels below it; a collider with fewer parents is no
             // enemy.
             Enemy = hit.transform.parent != null && hit.transform.parent.parent != null ? hit.transform.parent.parent.gameObject : null;
-            if (Enemy != null && hit.transform.parent.parent.gameObject.layer == LayerMask.NameToLayer ("Human") && hit.transform.parent.parent.name != "Player")
+            if (Enemy != null && Enemy.layer == LayerMask.NameToLayer ("Human") && Enemy.name != "Player")
             {
                 Enemy.GetComponent<AI_Enemy>().HideNow();
             }
